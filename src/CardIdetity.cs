@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CardIdetity : MonoBehaviour
+{
+    public byte CardType;
+    public byte CardNumber;
+}

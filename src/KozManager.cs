@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class KozManager : MonoBehaviour
+{
+    public byte KozByte;
+}
