@@ -230,7 +230,7 @@ public class GameManager : Photon.MonoBehaviour
     IEnumerator TakeTrick(int PlayerId, int Seat)
     {
         // The trick stays on the table longer than the computer's half-second pause, so that no turn
-        // is handed on meanwhile.
+        // is handed on meanwhile. The computer leads on the master client, a human on its own client.
         Wait = true;
         yield return new WaitForSeconds(1);
         foreach (CardOnTable card in gameLogic.CardsOnTable)
@@ -247,7 +247,7 @@ public class GameManager : Photon.MonoBehaviour
         {
             cards.CardManager();
         }
-        else if (PhotonNetwork.isMasterClient)
+        else if (PlayerId == 0 ? PhotonNetwork.isMasterClient : PlayerId == PhotonNetwork.player.ID)
         {
             Lead(Seat, PlayerId);
         }
