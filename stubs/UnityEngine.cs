@@ -111,7 +111,7 @@ namespace UnityEngine
         /// <summary>
         /// Awake, then OnEnable, for each component that is active and not yet awake.
         /// </summary>
-        public static void Awaken(IEnumerable<Component> components)
+        internal static void Awaken(IEnumerable<Component> components)
         {
             List<Component> fresh = components.Where(c => !c.awoken && Alive(c.gameObject)).ToList();
             foreach (Component component in fresh)
@@ -162,7 +162,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Broadcast(string method)
+        internal static void Broadcast(string method)
         {
             foreach (GameObject gameObject in Objects.Where(o => o.activeInHierarchy).ToList())
             {
