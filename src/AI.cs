@@ -92,8 +92,7 @@ public class AI : MonoBehaviour {
     {
         foreach (ReserveCards card in gamemanger.Reserve.Where(s => s.Player == AI + 1))
         {
-            // Single throws unless exactly one card in AiCards has this name.
-            ReserveAI s1 = AiCards.Single(r => r.Card.name == card.CardName);
+            ReserveAI s1 = AiCards.Find(r => r.Card.name.Substring(0, 3) == card.CardName);
             AiCards.Remove(s1);
         }
     }

@@ -201,7 +201,7 @@ public class GameManager : Photon.MonoBehaviour
     [PunRPC]
     void AiChosenCard(string Card, int Seat)
     {
-        GameObject card = ai.AiCards.Find(x => x.Card.name == Card).Card;
+        GameObject card = ai.AiCards.Find(x => x.Card.name.Substring(0, 3) == Card).Card;
         Play(card, Seat);
         audiomanager.PlayCardPlace();
         gameLogic.CardCheck(card, 0, true, Seat);

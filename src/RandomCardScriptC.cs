@@ -54,9 +54,9 @@ public class RandomCardScriptC : MonoBehaviour {
             float test = -0.005f * ((i - 2) * (i - 2)) + 0.25f;
 
             Uper_Cards_Oneven_POS.Add(new Vector3(X_pos_Spawned_card, test, Z_pos_Spawned_card));
-            Uper_Cards_Oneven_ROT.Add(Quaternion.Euler(0, 0, 7.5f - i * 3));
+            Uper_Cards_Oneven_ROT.Add(Quaternion.Euler(0, 0, 6 - i * 3));
 
-            X_pos_Spawned_card = 0.29f + 0.168f * i;
+            X_pos_Spawned_card = 0.325f + 0.175f * i;
             Z_pos_Spawned_card = 9.5f - 0.5f * i;
         }
         X_pos_Spawned_card = 0.15f;

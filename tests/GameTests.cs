@@ -62,6 +62,8 @@ public class GameTests
         {
             Assert.True(!follows[i] || logic.CardsOnTable[i + 1].C_Type == suit);
         }
+        ai.DeleteAi();
+        Assert.Empty(ai.AiCards);
         Deal();
         ai.DeleteAi();
         Assert.Empty(ai.AiCards);
