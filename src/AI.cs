@@ -19,7 +19,7 @@ public class AI : MonoBehaviour {
     public List<ReserveAI>AiCards = new List<ReserveAI>();
     public List<ReserveAI> AIChosenCard = new List<ReserveAI>();
     private List<ReserveAI> RandomAiCard = new List<ReserveAI>();
-    byte item;
+    byte highest;
 
     public void Start()
     {
@@ -92,8 +92,7 @@ public class AI : MonoBehaviour {
     {
         foreach (ReserveCards card in gamemanger.Reserve.Where(s => s.Player == AI + 1))
         {
-            ReserveAI s1 = AiCards.Find(r => r.Card.name.Substring(0, 3) == card.CardName);
-            AiCards.Remove(s1);
+            AiCards.Remove(AiCards.Find(r => r.Card.name.Substring(0, 3) == card.CardName));
         }
     }
 
@@ -118,10 +117,10 @@ public class AI : MonoBehaviour {
             // Assumes at least one card is already on the table; an empty table throws here.
             if (gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType != kozmanager.KozByte)
             {
-                var maxcardsontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
+                var kozontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
                 // The lead suit was trumped, so the computer only follows suit and does not try to
                 // win.
-                if (maxcardsontable.Any())
+                if (kozontable.Any())
                 {
                     AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.Player == AI_Player);
                 }
@@ -129,39 +128,39 @@ public class AI : MonoBehaviour {
                 {
                     // No trump yet: try to beat the highest lead-suit card, else play a lower one
                     // of that suit.
-                    var maxkozontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType);
-                    item = maxkozontable.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+                    var maxsuitontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType);
+                    highest = maxsuitontable.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
                     if (AIChosenCard.Count == 0)
                     {
-                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.Card.GetComponent<CardIdetity>().CardNumber > item && x.Player == AI_Player);
+                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.Card.GetComponent<CardIdetity>().CardNumber > highest && x.Player == AI_Player);
                     }
                     if (AIChosenCard.Count == 0)
                     {
-                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.Card.GetComponent<CardIdetity>().CardNumber < item && x.Player == AI_Player);
+                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == gameLogic.CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.Card.GetComponent<CardIdetity>().CardNumber < highest && x.Player == AI_Player);
                     }
                 }
                 // No matching card in the lead suit: try trump above the highest trump on the
                 // table (0 if none), else a lower trump.
-                var maxkaronteble = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
-                if (maxkaronteble.Any())
+                var maxkozontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
+                if (maxkozontable.Any())
                 {
-                    item = maxkaronteble.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+                    highest = maxkozontable.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
                 }
                 else
                 {
-                    item = 0;
+                    highest = 0;
                 }
 
                 if (AIChosenCard.Count == 0)
                 {
                     {
-                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber > item && x.Player == AI_Player);
+                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber > highest && x.Player == AI_Player);
                     }
                 }
                 if (AIChosenCard.Count == 0)
                 {
                     {
-                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber < item && x.Player == AI_Player);
+                        AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber < highest && x.Player == AI_Player);
                     }
                 }
             }
@@ -172,12 +171,12 @@ public class AI : MonoBehaviour {
             {
                 // Trump was led: beat the highest trump, else play a lower trump.
                 var maxkozontable = gameLogic.CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
-                item = maxkozontable.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
-                AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber > item && x.Player == AI_Player);
+                highest = maxkozontable.Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+                AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber > highest && x.Player == AI_Player);
 
                 if (AIChosenCard.Count == 0)
                 {
-                    AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber < item && x.Player == AI_Player);
+                    AIChosenCard = AiCards.FindAll(x => x.Card.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.Card.GetComponent<CardIdetity>().CardNumber < highest && x.Player == AI_Player);
                 }
             }
 
