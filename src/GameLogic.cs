@@ -11,8 +11,8 @@ public class GameLogic : MonoBehaviour {
     public List<GameObject> LowerDeck = new List<GameObject>();
 
     byte Test, Test2;
-    int A;
-    byte item;
+    int Winner;
+    byte highest;
     PhotonView photonView;
     GameManager gameManager;
     KozManager kozmanager;
@@ -26,25 +26,25 @@ public class GameLogic : MonoBehaviour {
         CardsOnTable.Add(new CardOnTable(Card, PlayerId, Card.GetComponent<CardIdetity>().CardType, Card.GetComponent<CardIdetity>().CardNumber, AI, PlayNumber));
         if (CardsOnTable.Count == 4 && PhotonNetwork.isMasterClient)
         {
-            A = 0;
+            Winner = 0;
             for (int i = 0; i <= CardsOnTable.Count - 1; i++)
             {
-                if(CardsOnTable[A].C_Type == CardsOnTable[i].C_Type)
+                if(CardsOnTable[Winner].C_Type == CardsOnTable[i].C_Type)
                 {
-                    if (CardsOnTable[A].C_Number < CardsOnTable[i].C_Number)
+                    if (CardsOnTable[Winner].C_Number < CardsOnTable[i].C_Number)
                     {
-                        A = i;
+                        Winner = i;
                     }
                 }
                 else if(CardsOnTable[i].C_Type == kozmanager.KozByte)
                 {
-                    A = i;   
+                    Winner = i;   
                 }
             }
 
             photonView.RPC("Reverse", PhotonTargets.All);
-            photonView.RPC("GewonnenHand", PhotonTargets.All, CardsOnTable[A].ID, CardsOnTable[A].AI, CardsOnTable[A].PlayerNumber);
-            photonView.RPC("Punten", PhotonTargets.All, CardsOnTable[A].ID, CardsOnTable[A].AI, CardsOnTable[A].PlayerNumber);
+            photonView.RPC("GewonnenHand", PhotonTargets.All, CardsOnTable[Winner].ID, CardsOnTable[Winner].AI, CardsOnTable[Winner].PlayerNumber);
+            photonView.RPC("Punten", PhotonTargets.All, CardsOnTable[Winner].ID, CardsOnTable[Winner].AI, CardsOnTable[Winner].PlayerNumber);
         }
     }
 	public void ChoosableCard()
@@ -53,16 +53,16 @@ public class GameLogic : MonoBehaviour {
         // als je kozt speelt
         if(CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte)
         {
-             item = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+             highest = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
             
-            UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > item);
-            LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > item);
+            UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > highest);
+            LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > highest);
 
 
             if(UpperDeck.Count + LowerDeck.Count == 0)
             {
-                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < item);
-                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < item);
+                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < highest);
+                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < highest);
                 
             }
         }
@@ -76,36 +76,36 @@ public class GameLogic : MonoBehaviour {
             }
             else
             {
-                item = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+                highest = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
                 if (UpperDeck.Count + LowerDeck.Count == 0)
                 {
-                    UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > item);
-                    LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > item);
+                    UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > highest);
+                    LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber > highest);
                 }
                 if (UpperDeck.Count + LowerDeck.Count == 0)
                 {
-                    UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < item);
-                    LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < item);
+                    UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < highest);
+                    LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == CardsOnTable[0].Cards.GetComponent<CardIdetity>().CardType && x.GetComponent<CardIdetity>().CardNumber < highest);
                 }
             }
             isKozAvailable = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte);
             if (isKozAvailable.Any())
             {
-                item = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
+                highest = CardsOnTable.Where(s => s.Cards.GetComponent<CardIdetity>().CardType == kozmanager.KozByte).Max(x => x.Cards.GetComponent<CardIdetity>().CardNumber);
             }
             else
             {
-                item = 0;
+                highest = 0;
             }
             if (UpperDeck.Count + LowerDeck.Count == 0)
             {
-                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber > item);
-                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber > item);
+                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber > highest);
+                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber > highest);
             }
             if (UpperDeck.Count + LowerDeck.Count == 0)
             {
-                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber < item);
-                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber < item);
+                UpperDeck = gameManager.Upper_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber < highest);
+                LowerDeck = gameManager.Lower_Deck.FindAll(x => x.GetComponent<CardIdetity>().CardType == kozmanager.KozByte && x.GetComponent<CardIdetity>().CardNumber < highest);
             }
         }
         
