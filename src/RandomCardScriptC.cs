@@ -38,9 +38,9 @@ public class RandomCardScriptC : MonoBehaviour {
         //Even
         for (int i = 0; i < 6; i++)
         {
-            float test = -0.0032f * ((i - 2) * (i - 2)) + 0.25f;
+            float Y_pos_Spawned_card = -0.0032f * ((i - 2) * (i - 2)) + 0.25f;
 
-            Uper_Cards_Even_POS.Add(new Vector3(X_pos_Spawned_card, test, Z_pos_Spawned_card));
+            Uper_Cards_Even_POS.Add(new Vector3(X_pos_Spawned_card, Y_pos_Spawned_card, Z_pos_Spawned_card));
             Uper_Cards_Even_ROT.Add(Quaternion.Euler(0, 0, 7.5f - i * 3));
 
             X_pos_Spawned_card = 0.29f + 0.14f * i;
@@ -51,9 +51,9 @@ public class RandomCardScriptC : MonoBehaviour {
         //Oneven
         for (int i = 0; i < 5; i++)
         {
-            float test = -0.005f * ((i - 2) * (i - 2)) + 0.25f;
+            float Y_pos_Spawned_card = -0.005f * ((i - 2) * (i - 2)) + 0.25f;
 
-            Uper_Cards_Oneven_POS.Add(new Vector3(X_pos_Spawned_card, test, Z_pos_Spawned_card));
+            Uper_Cards_Oneven_POS.Add(new Vector3(X_pos_Spawned_card, Y_pos_Spawned_card, Z_pos_Spawned_card));
             Uper_Cards_Oneven_ROT.Add(Quaternion.Euler(0, 0, 6 - i * 3));
 
             X_pos_Spawned_card = 0.325f + 0.175f * i;
@@ -68,8 +68,8 @@ public class RandomCardScriptC : MonoBehaviour {
         for (int i = 0; i < 7; i++)
         {
             u += 1;
-            float test = -0.0022222223f * ((u - 4) * (u - 4)) + 0.15f;
-            Lower_Cards_Oneven_POS.Add(new Vector3(X_pos_Spawned_card, test, Z_pos_Spawned_card));
+            float Y_pos_Spawned_card = -0.0022222223f * ((u - 4) * (u - 4)) + 0.15f;
+            Lower_Cards_Oneven_POS.Add(new Vector3(X_pos_Spawned_card, Y_pos_Spawned_card, Z_pos_Spawned_card));
             Lower_Cards_Oneven_ROT.Add(Quaternion.Euler(0, 0, 12 - u * 3));
 
             X_pos_Spawned_card = 0.15f + 0.11666667f * u;
@@ -81,9 +81,9 @@ public class RandomCardScriptC : MonoBehaviour {
 
         for (int i = 0; i < 6; i++)
         {
-            float test = -0.0032f * ((i - 2.5f) * (i - 2.5f)) + 0.15f;
+            float Y_pos_Spawned_card = -0.0032f * ((i - 2.5f) * (i - 2.5f)) + 0.15f;
 
-            Lower_Cards_Even_POS.Add(new Vector3(X_pos_Spawned_card, test, Z_pos_Spawned_card));
+            Lower_Cards_Even_POS.Add(new Vector3(X_pos_Spawned_card, Y_pos_Spawned_card, Z_pos_Spawned_card));
             Lower_Cards_Even_ROT.Add(Quaternion.Euler(0, 0, 7.5f - i * 3));
 
             X_pos_Spawned_card = 0.29f + 0.14f * i;
