@@ -31,9 +31,8 @@ public class AdManager : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        string gameId = null;
         // The Android id is always used, on every platform.
-        gameId = androidGameId;
+        string gameId = androidGameId;
         if (Advertisement.isSupported && !Advertisement.isInitialized)
         {
             Advertisement.Initialize(gameId, testMode);
@@ -50,7 +49,7 @@ public class AdManager : MonoBehaviour
         {
             Changed = true;
 
-            AdText.GetComponent<Text>().text = GameObject.Find("Language").GetComponent<Lang>().getString("FreePoints");
+            AdText.text = GameObject.Find("Language").GetComponent<Lang>().getString("FreePoints");
             Button.interactable = true;
         }
 
